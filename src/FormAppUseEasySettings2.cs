@@ -6,12 +6,39 @@ using System.Data.SqlTypes;
 using System.Net.NetworkInformation;
 using System.IO.Ports;
 using System.Threading;
+using System.Configuration;
 
 
 namespace appUseEasySettings
 {
     public partial class FormAppUseEasySettings2 : Form
     {
+        internal int iEquipamento;                                  //tipo do equipamento conectado
+        internal int iNumberOfVariablesInGreetingTransmission;
+        int iModoTransmissao = 0;
+        string sMsg;
+        internal ClassComunicacao cm = new ClassComunicacao();
+        internal SerialPort sp = new SerialPort();
+        // As letras do código MRE, pela chave enviada: A = 10 ... Z = 35, depois do dígito 9
+        Dictionary<int, string> dicMREType = new Dictionary<int, string>();
+
+        public FormAppUseEasySettings2()
+        {
+            InitializeComponent();
+
+            sp.PortName = ConfigurationManager.AppSettings["PortName"];
+            iEquipamento = Convert.ToInt32(ConfigurationManager.AppSettings["Equipamento"]);
+            iNumberOfVariablesInGreetingTransmission = Convert.ToInt32(ConfigurationManager.AppSettings["NumberOfVariablesInGreetingTransmission"]);
+
+            for (int iLetra = 0; iLetra < 26; iLetra++)
+                dicMREType.Add(10 + iLetra, ((char)('A' + iLetra)).ToString());
+        }
+
+        private void makeOpenCalibrationPanel()
+        {
+            pnlCalibracao.Visible = true;
+        }
+
         private void btnTXProductCode_Click(object sender, EventArgs e)
         {
             // If iEquipamento matches none of the branches below, this one-element array holding 0
@@ -56,7 +83,7 @@ namespace appUseEasySettings
                 //MTP
                 if (iEquipamento == 43 || iEquipamento == 44)
                 {
-                    bTPacote = new int[13];
+                    bTPacote = new int[12];
                     bTPacote[0] = 200;             //header
                     bTPacote[1] = 101;             //
                     bTPacote[2] = 7;               //numero de bytes do pacote
