@@ -192,32 +192,34 @@ namespace appUseEasySettings.Tests
                 new Thread(() => Atende(responde)) { IsBackground = true }.Start();
             }
 
-            // A frame ends at 128, or at a quiet gap of the read timeout
+            // A frame ends at 128, or at a quiet gap of the read timeout; closing the port ends it
             void Atende(Func<byte[], byte[]> responde)
             {
                 List<byte> pacote = new List<byte>();
-                while (spDispositivo.IsOpen)
+                try
                 {
-                    try
+                    while (true)
                     {
-                        pacote.Add((byte)spDispositivo.ReadByte());
-                        if (pacote.Last() != 128)
-                            continue;
+                        try
+                        {
+                            pacote.Add((byte)spDispositivo.ReadByte());
+                            if (pacote.Last() != 128)
+                                continue;
+                        }
+                        catch (TimeoutException)
+                        {
+                            if (pacote.Count == 0)
+                                continue;
+                        }
+                        lock (recebidos)
+                            recebidos.Add(string.Join(" ", pacote));
+                        byte[] resposta = responde(pacote.ToArray());
+                        spDispositivo.Write(resposta, 0, resposta.Length);
+                        pacote.Clear();
                     }
-                    catch (TimeoutException)
-                    {
-                        if (pacote.Count == 0)
-                            continue;
-                    }
-                    catch (Exception)
-                    {
-                        return;
-                    }
-                    lock (recebidos)
-                        recebidos.Add(string.Join(" ", pacote));
-                    byte[] resposta = responde(pacote.ToArray());
-                    spDispositivo.Write(resposta, 0, resposta.Length);
-                    pacote.Clear();
+                }
+                catch (Exception)
+                {
                 }
             }
 
