@@ -481,7 +481,7 @@ namespace appUseEasySettings
                 int iSaida = 0;
                 // This polls every 10 ms for at most 1000 rounds, about 10 seconds, and blocks the
                 // UI thread the whole time because a click handler runs there. It stops as soon as
-                // any byte is buffered, so only what has arrived by then is read.
+                // any byte is buffered; the rest of the reply is waited for below.
                 while (iTempTimer == 0)
                 {
                     Thread.Sleep(10);
@@ -493,8 +493,16 @@ namespace appUseEasySettings
 
                 if (iTempTimer != 0)
                 {
-                    // Exactly the bytes counted are read. Anything that arrives later stays in the
-                    // port buffer and is picked up by the next attempt's read.
+                    // The reply can come in more than one piece, so the bytes are counted again
+                    // every 50 ms, within the same wait, until no more arrive; then they are read.
+                    int iAnterior = 0;
+                    while (iTempTimer != iAnterior && iSaida < 1000)
+                    {
+                        iAnterior = iTempTimer;
+                        Thread.Sleep(50);
+                        iSaida += 5;
+                        iTempTimer = sp.BytesToRead;
+                    }
                     byte[] bFrame = new byte[iTempTimer];
                     sp.Read(bFrame, 0, iTempTimer);
 
@@ -556,7 +564,7 @@ namespace appUseEasySettings
                             }
                             if (iEquipamento == 72 || iEquipamento == 73) //IPTE
                                 lblCodigoProduto.Text = bTPacote[4].ToString() + bTPacote[5].ToString();
-                            if (iEquipamento == 81 || iEquipamento == 83 || iEquipamento == 84) //TIIE
+                            if (iEquipamento == 71 || iEquipamento == 81 || iEquipamento == 83 || iEquipamento == 84) //TIIE
                             {
                                 lblCodigoProduto.Text = lblProductCodeTIIE_A.Text + lblProductCodeTIIE_B.Text + lblProductCodeTIIE_C.Text;
                                 lblCodigoProduto.Text += lblProductCodeTIIE_D.Text + lblProductCodeTIIE_E.Text;

@@ -15,10 +15,13 @@ namespace appUseEasySettings.Tests
     // few lines on the other end that records each frame and answers it.
     public class TXProductCodeTests
     {
-        [Fact]
-        public void MttpCodeIsSentAcceptedAndShown()
+        // The reply whole, or in two pieces as it can reach the program over the line
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void MttpCodeIsSentAcceptedAndShown(bool bEmDuasPartes)
         {
-            using (Dispositivo dispositivo = new Dispositivo(Eco(101)))
+            using (Dispositivo dispositivo = new Dispositivo(Eco(101), bEmDuasPartes))
             using (FormAppUseEasySettings2 form = AbreJanela(dispositivo, 14))
             {
                 PreencheCampos(form, "MTTP_A=1 MTTP_B=2 MTTP_C=3 MTTP_D=4 MTTP_E=5");
@@ -35,7 +38,7 @@ namespace appUseEasySettings.Tests
         [InlineData(43, "MTP_A=07", "200 101 7 43 7 0 0 0 0 0 102 128", "7")]
         [InlineData(51, "MNO_A=9", "200 101 8 51 9 0 0 0 0 0 0 113 128", "9")]
         [InlineData(61, "MNT_A=1 MNT_B=2 MNT_C=3 MNT_D=4 MNT_E=10", "200 101 7 61 1 2 3 4 10 0 5 128", "123410")]
-        [InlineData(71, "TIIE_A=1 TIIE_B=2 TIIE_C=3 TIIE_D=4 TIIE_E=5", "200 101 9 71 3 1 2 4 5 0 0 0 12 128", "")]
+        [InlineData(71, "TIIE_A=1 TIIE_B=2 TIIE_C=3 TIIE_D=4 TIIE_E=5", "200 101 9 71 3 1 2 4 5 0 0 0 12 128", "12345")]
         [InlineData(81, "TIIE_A=1 TIIE_B=2 TIIE_C=3 TIIE_D=4 TIIE_E=5", "200 101 9 81 3 1 2 4 5 0 0 0 22 128", "12345")]
         [InlineData(72, "IPTE_A=1 IPTE_B=2 IPTE_C=3", "200 101 7 72 1 2 3 0 0 0 2 128", "12")]
         [InlineData(92, "MNU_A=1 MNU_B=2 MNU_C=3 MNU_D=4", "200 101 7 92 1 2 3 4 0 0 26 128", "1234")]
@@ -179,7 +182,7 @@ namespace appUseEasySettings.Tests
             public readonly string PortaPrograma;
             readonly List<string> recebidos = new List<string>();
 
-            public Dispositivo(Func<byte[], byte[]> responde)
+            public Dispositivo(Func<byte[], byte[]> responde, bool bEmDuasPartes = false)
             {
                 Directory.CreateDirectory(pasta);
                 PortaPrograma = Path.Combine(pasta, "com");
@@ -189,11 +192,11 @@ namespace appUseEasySettings.Tests
                     Thread.Sleep(20);
                 spDispositivo = new SerialPort(portaDispositivo) { ReadTimeout = 200 };
                 spDispositivo.Open();
-                new Thread(() => Atende(responde)) { IsBackground = true }.Start();
+                new Thread(() => Atende(responde, bEmDuasPartes)) { IsBackground = true }.Start();
             }
 
             // A frame ends at 128, or at a quiet gap of the read timeout; closing the port ends it
-            void Atende(Func<byte[], byte[]> responde)
+            void Atende(Func<byte[], byte[]> responde, bool bEmDuasPartes)
             {
                 List<byte> pacote = new List<byte>();
                 try
@@ -214,7 +217,14 @@ namespace appUseEasySettings.Tests
                         lock (recebidos)
                             recebidos.Add(string.Join(" ", pacote));
                         byte[] resposta = responde(pacote.ToArray());
-                        spDispositivo.Write(resposta, 0, resposta.Length);
+                        int iParte = 0;
+                        if (bEmDuasPartes)
+                        {
+                            iParte = resposta.Length / 2;
+                            spDispositivo.Write(resposta, 0, iParte);
+                            Thread.Sleep(20);
+                        }
+                        spDispositivo.Write(resposta, iParte, resposta.Length - iParte);
                         pacote.Clear();
                     }
                 }
