@@ -1,9 +1,6 @@
 using System;
-using System.Media;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using System.Data.SqlTypes;
-using System.Net.NetworkInformation;
 using System.IO.Ports;
 using System.Threading;
 using System.Configuration;
