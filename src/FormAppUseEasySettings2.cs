@@ -474,39 +474,39 @@ namespace appUseEasySettings
                 // including retries.
                 cm.EnviaCalibracaoGlobalCom(sp, iModoTransmissao, bTPacote);
 
-                int iTempTimer = sp.BytesToRead;
+                int iBytesToRead = sp.BytesToRead;
                 int iSaida = 0;
                 // This polls every 10 ms for at most 1000 rounds, about 10 seconds, and blocks the
                 // UI thread the whole time because a click handler runs there. It stops as soon as
                 // any byte is buffered; the rest of the reply is waited for below.
-                while (iTempTimer == 0)
+                while (iBytesToRead == 0)
                 {
                     Thread.Sleep(10);
-                    iTempTimer = sp.BytesToRead;
+                    iBytesToRead = sp.BytesToRead;
                     iSaida++;
                     if (iSaida >= 1000)
                         break;
                 }
 
-                if (iTempTimer != 0)
+                if (iBytesToRead != 0)
                 {
                     // The reply can come in more than one piece, so the bytes are counted again
                     // every 50 ms, within the same wait, until no more arrive; then they are read.
                     int iAnterior = 0;
-                    while (iTempTimer != iAnterior && iSaida < 1000)
+                    while (iBytesToRead != iAnterior && iSaida < 1000)
                     {
-                        iAnterior = iTempTimer;
+                        iAnterior = iBytesToRead;
                         Thread.Sleep(50);
                         iSaida += 5;
-                        iTempTimer = sp.BytesToRead;
+                        iBytesToRead = sp.BytesToRead;
                     }
-                    byte[] bFrame = new byte[iTempTimer];
-                    sp.Read(bFrame, 0, iTempTimer);
+                    byte[] bFrame = new byte[iBytesToRead];
+                    sp.Read(bFrame, 0, iBytesToRead);
 
                     // This is the length to check: up to and including the first 128 (the
                     // end-of-frame value used on send), or the whole read if no 128 is present.
                     // Example: 128 at index 5 gives 6.
-                    int iBFrameEfimPacote = iTempTimer;
+                    int iBFrameEfimPacote = iBytesToRead;
                     for (int iPos = 0; iPos < bFrame.Length; iPos++)
                     {
                         if (bFrame[iPos] == 128)
@@ -635,7 +635,7 @@ namespace appUseEasySettings
                     // The warning is shown once per failed attempt, so it can appear up to three
                     // times. An attempt that gets no reply within the wait shows nothing and moves
                     // straight to the next send.
-                    if (iTemPacote != 1 && iTempTimer != 0)
+                    if (iTemPacote != 1 && iBytesToRead != 0)
                     {
                         sMsg = ClassLanguages.RetornaMensagem("NenhumSucesso");
 
